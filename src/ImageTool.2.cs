@@ -919,6 +919,11 @@ namespace ImageTool
             backgroundWorker_Erase_Read.RunWorkerAsync(false);
         }
 
+        private void button_Advanced_Click(object sender, EventArgs e)
+        {
+            new Form3(this).Show();
+        }
+
         public void buttons_cmd(bool status)
         {
             button_Erase.Enabled = status;

@@ -21,6 +21,13 @@ namespace ImageTool
         /// </summary>
         [DllImport("Kernel32.dll", SetLastError = true)]
         private static extern bool SetCommMask(SafeFileHandle hFile, int dwEvtMask);
+        private const int EV_RXCHAR = 0x0001;
+        private const int EV_CTS = 0x0008;
+        private const int EV_DSR = 0x0010;
+        private const int EV_RLSD = 0x0020;
+        private const int EV_BREAK = 0x0040;
+        private const int EV_ERR = 0x0080;
+        private const int EV_RING = 0x0100;
 
         #region item
 
@@ -87,7 +94,7 @@ namespace ImageTool
         private ComboBox comboBox_Baudrate;
         private Button button_Download;
         private Label label5;
-        public RichTextBox richTextBox1;
+        public LogRichTextBox richTextBox1;
         private ComboBox comboBox_COM;
         private Label label4;
         private Label label6;
@@ -155,7 +162,7 @@ namespace ImageTool
         private Label label25;
         private Label label26;
         private TextBox textBox2_Image5;
-        private RichTextBox richTextBox2;
+        private LogRichTextBox richTextBox2;
         private Button button_Encrypt;
         private CheckBox checkBox_mode;
         private GroupBox groupBox2;

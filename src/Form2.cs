@@ -1,0 +1,12 @@
+using System.Windows.Forms;
+
+namespace ImageTool
+{
+    public class Form2 : Form
+    {
+    }
+}
+
+namespace TestListView
+{
+}
