@@ -825,11 +825,16 @@ namespace ImageTool
 
                     // The native handle is read by reflection from the private "_handle" field of
                     // the port's base stream. SetCommMask needs it, and SerialPort does not expose
-                    // it. This depends on the framework's internal field name staying the same.
-                    SafeFileHandle handle = (SafeFileHandle)this.serialPort1.BaseStream.GetType().GetField("_handle", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(this.serialPort1.BaseStream);
+                    // it. This depends on the framework's internal field name staying the same;
+                    // where the stream has no such field (Mono), the step is skipped.
+                    System.Reflection.FieldInfo handleField = this.serialPort1.BaseStream.GetType().GetField("_handle", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                    if (handleField != null)
+                    {
+                        SafeFileHandle handle = (SafeFileHandle)handleField.GetValue(this.serialPort1.BaseStream);
 
-                    SetCommMask(handle, EV_ERR | EV_RXCHAR | EV_CTS | EV_DSR | EV_BREAK | EV_RLSD | EV_RING
-                    );
+                        SetCommMask(handle, EV_ERR | EV_RXCHAR | EV_CTS | EV_DSR | EV_BREAK | EV_RLSD | EV_RING
+                        );
+                    }
 
                     // The loader result is checked only through txStatus; a failed handshake alone
                     // does not stop erase or read.
