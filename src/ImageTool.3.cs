@@ -264,7 +264,7 @@ namespace ImageTool
 		{
 			if(checkBox_Image1.Checked)
 			{//enable
-				textBox_Image1.ForeColor = textBox_Addr1.ForeColor = System.Drawing.Color.FromName("WindowsText");
+				textBox_Image1.ForeColor = textBox_Addr1.ForeColor = System.Drawing.Color.FromName("WindowText");
 			}
 			else
 			{//disable
@@ -275,7 +275,7 @@ namespace ImageTool
 		{
 			if(checkBox_Image2.Checked)
 			{//enable
-				textBox_Image2.ForeColor = textBox_Addr2.ForeColor = System.Drawing.Color.FromName("WindowsText");
+				textBox_Image2.ForeColor = textBox_Addr2.ForeColor = System.Drawing.Color.FromName("WindowText");
 			}
 			else
 			{//disable
@@ -286,7 +286,7 @@ namespace ImageTool
 		{
 			if(checkBox_Image3.Checked)
 			{//enable
-				textBox_Image3.ForeColor = textBox_Addr3.ForeColor = System.Drawing.Color.FromName("WindowsText");
+				textBox_Image3.ForeColor = textBox_Addr3.ForeColor = System.Drawing.Color.FromName("WindowText");
 			}
 			else
 			{//disable
@@ -297,7 +297,7 @@ namespace ImageTool
 		{
 			if(checkBox_Image4.Checked)
 			{//enable
-				textBox_Image4.ForeColor = textBox_Addr4.ForeColor = System.Drawing.Color.FromName("WindowsText");
+				textBox_Image4.ForeColor = textBox_Addr4.ForeColor = System.Drawing.Color.FromName("WindowText");
 			}
 			else
 			{//disable
@@ -308,7 +308,7 @@ namespace ImageTool
 		{
 			if(checkBox_Image5.Checked)
 			{//enable
-				textBox_Image5.ForeColor = textBox_Addr5.ForeColor = System.Drawing.Color.FromName("WindowsText");
+				textBox_Image5.ForeColor = textBox_Addr5.ForeColor = System.Drawing.Color.FromName("WindowText");
 			}
 			else
 			{//disable
@@ -319,7 +319,7 @@ namespace ImageTool
 		{
 			if(checkBox_Image6.Checked)
 			{//enable
-				textBox_Image6.ForeColor = textBox_Addr6.ForeColor = System.Drawing.Color.FromName("WindowsText");
+				textBox_Image6.ForeColor = textBox_Addr6.ForeColor = System.Drawing.Color.FromName("WindowText");
 			}
 			else
 			{//disable
@@ -330,7 +330,7 @@ namespace ImageTool
 		{
 			if(checkBox_Image7.Checked)
 			{//enable
-				textBox_Image7.ForeColor = textBox_Addr7.ForeColor = System.Drawing.Color.FromName("WindowsText");
+				textBox_Image7.ForeColor = textBox_Addr7.ForeColor = System.Drawing.Color.FromName("WindowText");
 			}
 			else
 			{//disable
@@ -341,7 +341,7 @@ namespace ImageTool
 		{
 			if(checkBox_Image8.Checked)
 			{//enable
-				textBox_Image8.ForeColor = textBox_Addr8.ForeColor = System.Drawing.Color.FromName("WindowsText");
+				textBox_Image8.ForeColor = textBox_Addr8.ForeColor = System.Drawing.Color.FromName("WindowText");
 			}
 			else
 			{//disable
@@ -697,7 +697,7 @@ namespace ImageTool
 		{
 			if(checkBox2_Image1.Checked)
 			{//enable
-				textBox2_Image1.ForeColor = textBox2_Addr1.ForeColor = System.Drawing.Color.FromName("WindowsText");
+				textBox2_Image1.ForeColor = textBox2_Addr1.ForeColor = System.Drawing.Color.FromName("WindowText");
 			}
 			else
 			{//disable
@@ -708,7 +708,7 @@ namespace ImageTool
 		{
 			if(checkBox2_Image2.Checked)
 			{//enable
-				textBox2_Image2.ForeColor = textBox2_Addr2.ForeColor = System.Drawing.Color.FromName("WindowsText");
+				textBox2_Image2.ForeColor = textBox2_Addr2.ForeColor = System.Drawing.Color.FromName("WindowText");
 			}
 			else
 			{//disable
@@ -719,7 +719,7 @@ namespace ImageTool
 		{
 			if(checkBox2_Image3.Checked)
 			{//enable
-				textBox2_Image3.ForeColor = textBox2_Addr3.ForeColor = System.Drawing.Color.FromName("WindowsText");
+				textBox2_Image3.ForeColor = textBox2_Addr3.ForeColor = System.Drawing.Color.FromName("WindowText");
 			}
 			else
 			{//disable
@@ -730,7 +730,7 @@ namespace ImageTool
 		{
 			if(checkBox2_Image4.Checked)
 			{//enable
-				textBox2_Image4.ForeColor = textBox2_Addr4.ForeColor = System.Drawing.Color.FromName("WindowsText");
+				textBox2_Image4.ForeColor = textBox2_Addr4.ForeColor = System.Drawing.Color.FromName("WindowText");
 			}
 			else
 			{//disable
@@ -741,7 +741,7 @@ namespace ImageTool
 		{
 			if(checkBox2_Image5.Checked)
 			{//enable
-				textBox2_Image5.ForeColor = textBox2_Addr5.ForeColor = System.Drawing.Color.FromName("WindowsText");
+				textBox2_Image5.ForeColor = textBox2_Addr5.ForeColor = System.Drawing.Color.FromName("WindowText");
 			}
 			else
 			{//disable
