@@ -1,5 +1,3 @@
-using System.IO;
-using System.ComponentModel;
 using System.Windows.Forms;
 using Xunit;
 
