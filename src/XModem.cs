@@ -228,8 +228,10 @@ namespace ImageTool
 
 			while(retry < 16)
 			{
-				// Keeps only the last byte waiting; earlier bytes are dropped. c keeps its old
-				// value when nothing arrived.
+				// Waits up to 1 s for the receiver's start character, then keeps only the last
+				// byte waiting; earlier bytes are dropped. c is -1 when nothing arrived.
+				byte ch = 0;
+				c = readByte(ref ch, 1000) ? -1 : ch;
 				while(port.BytesToRead != 0)//value:0,C,15(NAK),35
 					c = port.ReadByte();
 
@@ -358,6 +360,9 @@ namespace ImageTool
 							}
 							catch(TimeoutException err)
 							{
+								// No answer: c must not keep the block's byte count, which would
+								// read as ACK for 6 bytes or CAN for 24.
+								c = -1;
 							}
 
 							if(c >= 0)

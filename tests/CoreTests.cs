@@ -67,7 +67,7 @@ namespace ImageTool.Tests
         }
 
         [Fact]
-        public void XModemFailsWhenTheBoardNeverAnswers()
+        public void XModemFailsWhenTheBoardNeverAnswersAndWaitsForItsStart()
         {
             using (Workspace ws = new Workspace())
             {
@@ -78,9 +78,15 @@ namespace ImageTool.Tests
                     port.Open();
                     XModem xModem = new XModem(port);
                     xModem.XModemReset();
-                    Assert.Equal(-4, xModem.startTrans(new byte[100], 100, true, 0x08000000));
+                    // 6 data bytes: an unanswered block must not pass for an ACK (0x06).
+                    Assert.Equal(-4, xModem.startTrans(new byte[6], 6, true, 0x08000000));
                     Assert.Equal(0xffffffffu, xModem.Checksum(0x08000000, 100));
                     Assert.False(xModem.EraseFlash(0x08000000, 1));
+
+                    // Transmit waits for the receiver's start character, which the board sends
+                    // only once it has switched into download mode, here 300 ms later.
+                    System.Threading.Tasks.Task.Delay(300).ContinueWith(_ => port.Write("reboot uartburn\r\n"));
+                    Assert.Equal(1024, xModem.XmodemTransmit(new byte[100], 100, true, 0x10002000));
                 }
             }
         }
