@@ -38,6 +38,10 @@ namespace ImageTool
                 parent_form.xModem = new XModem(parent_form.serialPort1);
             }
             parent_form.xModem.rxstatus = true;
+            // Both forms' buttons are locked so no second operation starts while the serial port
+            // is in use.
+            parent_form.buttons_cmd(false);
+            child_form_buttons_cmd(false);
             backgroundWorker_OpStatusReg.RunWorkerAsync();
         }
 
@@ -48,15 +52,12 @@ namespace ImageTool
                 parent_form.xModem = new XModem(parent_form.serialPort1);
             }
             parent_form.xModem.rxstatus = false;
+            parent_form.buttons_cmd(false);
+            child_form_buttons_cmd(false);
             backgroundWorker_OpStatusReg.RunWorkerAsync();
         }
         private void backgroundWorker_OpStatusReg_DoWork(object sender, DoWorkEventArgs e)
         {
-            // Both forms' buttons are locked so no second operation starts while the serial port
-            // is in use.
-            parent_form.buttons_cmd(false);
-            child_form_buttons_cmd(false);
-
             try
             {
                 if (!parent_form.serialPort1.IsOpen)
@@ -79,8 +80,7 @@ namespace ImageTool
                 parent_form.switch_baudrate_to(parent_form.init_baud);
 
                 // beginning to download
-                parent_form.download_images(true);
-                if (parent_form.txStatus < 0)
+                if (parent_form.download_images(true) == false || parent_form.txStatus < 0)
                 {
                     return;
                 }
@@ -124,8 +124,9 @@ namespace ImageTool
                     else
                     {
                         parent_form.richTextBox1.AppendText(string.Format("Read Status Register value: 0x{0:X}\n", RxStatV));
-                        // No zero padding, so a register value of 2 shows as "0x2".
-                        textBox_RxStaRegVal.Text = string.Format("0x{0:x}", RxStatV);
+                        // No zero padding, so a register value of 2 shows as "0x2". The box is set
+                        // on the UI thread.
+                        Invoke(new MethodInvoker(() => textBox_RxStaRegVal.Text = string.Format("0x{0:x}", RxStatV)));
                     }
                 }
                 else
@@ -191,8 +192,16 @@ namespace ImageTool
                 //Redownload firmware
                 parent_form.xModem.ReDownload();
             }
-            catch (Exception)
+            catch (Exception ex) when (ex is FormatException || ex is OverflowException || ex is ArgumentException)
             {
+                // A value box that is not one hex byte: the flash loader is running, so the
+                // firmware is started again.
+                parent_form.richTextBox1.AppendText("Err: Invalid status register value: " + ex.Message + "\n");
+                parent_form.xModem.ReDownload();
+            }
+            catch (Exception ex)
+            {
+                parent_form.richTextBox1.AppendText("Err: " + ex.Message + "\n");
             }
         }
 
@@ -265,7 +274,7 @@ namespace ImageTool
         }
 
         /// <summary>
-        /// Runs after DoWork ends by any path (early return or swallowed exception), so both forms'
+        /// Runs after DoWork ends by any path (early return or caught exception), so both forms'
         /// buttons always come back on.
         /// </summary>
         private void backgroundWorker_OpStatusReg_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)

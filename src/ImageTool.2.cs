@@ -219,8 +219,9 @@ namespace ImageTool
             }
             catch (Exception ex)
             {
-                // On failure -1 is returned; errMsg is built but not shown anywhere.
+                // On failure the error is logged and -1 is returned.
                 string errMsg = string.Format("Can't open {0}: ", serialPort1.PortName) + ex.Message;
+                richTextBox1.AppendText(errMsg + "\n");
                 return -1;
             }
 
@@ -304,7 +305,7 @@ namespace ImageTool
             }
             catch (Exception ex)
             {
-
+                richTextBox1.AppendText("Err: " + ex.Message + "\n");
             }
         }
 
@@ -380,8 +381,8 @@ namespace ImageTool
                 }
             }
 
-            // endTrans is called only when no chunk failed. Its failure is logged but does not
-            // change the return value. Only a failed handshake returns false.
+            // endTrans is called only when no chunk failed. A failed handshake or a failed
+            // endTrans returns false.
             if (txStatus >= 0)
             {
                 if (xModem.endTrans() > 0)
@@ -396,12 +397,13 @@ namespace ImageTool
                 {
                     if (is_flashloader == true)
                     {
-                        richTextBox1.AppendText("Err: Flashloader download fail");
+                        richTextBox1.AppendText("Err: Flashloader download fail\n");
                     }
                     else
                     {
-                        richTextBox1.AppendText("Err: Images download fail");
+                        richTextBox1.AppendText("Err: Images download fail\n");
                     }
+                    return false;
                 }
             }
             else
@@ -809,7 +811,6 @@ namespace ImageTool
             // The erase/read address is parsed as hex, but the size is parsed as decimal.
             // Non-numeric text throws here, outside the try block.
             UInt32 operate_size = Convert.ToUInt32(textBox_EraseSize.Text);
-            buttons_cmd(false);
             try
             {
                 if (serialPort1.IsOpen)
@@ -836,11 +837,8 @@ namespace ImageTool
                         );
                     }
 
-                    // The loader result is checked only through txStatus; a failed handshake alone
-                    // does not stop erase or read.
-                    download_images(true);
-
-                    if (txStatus < 0)
+                    // A failed handshake or loader download stops erase and read.
+                    if (download_images(true) == false || txStatus < 0)
                     {
                         return;
                     }
@@ -891,12 +889,17 @@ namespace ImageTool
             }
             catch (Exception ex)
             {
-
+                richTextBox1.AppendText("Err: " + ex.Message + "\n");
             }
         }
 
         private void backgroundWorker_Erase_Read_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            // An address or size that is not a number fails before the try in DoWork.
+            if (e.Error != null)
+            {
+                richTextBox1.AppendText("Err: " + e.Error.Message + "\n");
+            }
             buttons_cmd(true);
         }
 
@@ -909,6 +912,7 @@ namespace ImageTool
                 xModem = new XModem(serialPort1);
             }
             xModem.eraseflash = true;
+            buttons_cmd(false);
             backgroundWorker_Erase_Read.RunWorkerAsync(true);
         }
 
@@ -921,6 +925,7 @@ namespace ImageTool
                 xModem = new XModem(serialPort1);
             }
             xModem.eraseflash = false;
+            buttons_cmd(false);
             backgroundWorker_Erase_Read.RunWorkerAsync(false);
         }
 

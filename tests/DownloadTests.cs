@@ -28,8 +28,16 @@ namespace ImageTool.Tests
                 Assert.Contains("Erase addr: 0x800b000, size:8KB", log);
                 Assert.Contains("All images are sent successfully!", log);
                 Assert.DoesNotContain("Checksum error!", log);
+                Assert.DoesNotContain("Err: ", log);
                 Assert.Equal(boot, ws.Flash(0, boot.Length));
                 Assert.Equal(ota1, ws.Flash(0xB000, ota1.Length));
+
+                // An address that is not hex is reported in the log.
+                Ui.Click(form, "button_Connect");
+                Ui.Get<TextBox>(form, "textBox_Addr4").Text = "0x0800G000";
+                Ui.Click(form, "button_Download");
+                Ui.Until(() => form.richTextBox1.Text.EndsWith(" is closed\n"));
+                Assert.Contains("Err: ", form.richTextBox1.Text);
                 form.Close();
             }
         }

@@ -112,8 +112,17 @@ namespace ImageTool.Tests
                 Ui.Get<TextBox>(advanced, "textBox_TxStaRegVal1").Text = "0x3C";
                 Ui.Get<TextBox>(advanced, "textBox_TxStaRegVal2").Text = "0x02";
                 Ui.Click(advanced, "button_TxStatus");
+                // The buttons are locked before the worker starts, so a second click starts nothing.
+                Assert.False(Ui.Get<Button>(advanced, "button_TxStatus").Enabled);
+                Assert.False(Ui.Get<Button>(form, "button_Erase").Enabled);
                 Ui.Until(() => !worker.IsBusy);
                 Assert.Contains("Write Status Register value done!", form.richTextBox1.Text);
+
+                // A value that is not one hex byte is reported, and the board is usable afterwards.
+                Ui.Get<TextBox>(advanced, "textBox_TxStaRegVal2").Text = "0x1FF";
+                Ui.Click(advanced, "button_TxStatus");
+                Ui.Until(() => !worker.IsBusy);
+                Assert.Contains("Err: Invalid status register value: ", form.richTextBox1.Text);
 
                 Ui.Get<ComboBox>(advanced, "comboBox_RxStaRegCMD").SelectedIndex = 1;
                 Ui.Click(advanced, "button_RxStatus");
