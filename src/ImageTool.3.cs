@@ -239,14 +239,21 @@ namespace ImageTool
 		private void textBox_EraseAddr_LostFocus(object sender, System.EventArgs e)
 		{
 			UInt32 addr;
-			//check erase flash start address
-			addr = System.Convert.ToUInt32(
-				textBox_EraseAddr.Text,
-				16
-				);
-			if((addr & 0xFFF) != 0) //0x1000
-			{//not 4k aligned
-				MessageBox.Show("Flash start address need to be 4kb aligned!","WARNNING",MessageBoxButtons.OK,MessageBoxIcon.Warning); 
+			try
+			{
+				//check erase flash start address
+				addr = System.Convert.ToUInt32(
+					textBox_EraseAddr.Text,
+					16
+					);
+				if((addr & 0xFFF) != 0) //0x1000
+				{//not 4k aligned
+					MessageBox.Show("Flash start address need to be 4kb aligned!","WARNNING",MessageBoxButtons.OK,MessageBoxIcon.Warning); 
+				}
+			}
+			catch (Exception err)
+			{
+				MessageBox.Show("Invalid address: " + err.Message);
 			}
 		}
 		private void checkBox_mode_CheckedChanged(object sender, System.EventArgs e)
@@ -411,6 +418,9 @@ namespace ImageTool
 				string temp, temp1;
 				int i;
 				temp = textBox_Key.Text;
+				// Every key byte comes from the text, so no byte is left from an earlier key.
+				if(temp.Length != key.Length * 2)
+					throw new FormatException(string.Format("the key needs {0} hex digits", key.Length * 2));
 				/* transfer string into hex bytes */
 				for (i=0;i<(temp.Length/2);i++)
 				{
@@ -679,6 +689,7 @@ namespace ImageTool
 			{
 				encrypt_worker = new BackgroundWorker();
 				encrypt_worker.DoWork += new DoWorkEventHandler(EncryptFunc);
+				encrypt_worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(encrypt_worker_RunWorkerCompleted);
 			}
 
 			if(!(encrypt_worker.IsBusy))
@@ -691,6 +702,15 @@ namespace ImageTool
 				Console.WriteLine("encrypt worker is busy");
 			}
 	
+		}
+
+		private void encrypt_worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+		{
+			//report what stopped the encryption, e.g. a bad address
+			if(e.Error != null)
+			{
+				richTextBox2.AppendText("Err: " + e.Error.Message + "\n");
+			}
 		}
 
 		private void checkBox2_Image1_CheckedChanged(object sender, System.EventArgs e)
@@ -816,7 +836,7 @@ namespace ImageTool
 		private unsafe void encrypt_image(string image_path, string image_addr, int index, AESEncrypt.AES_KEY aes_key)
 		{
 			FileStream ifstream;
-			BinaryWriter ofstream;
+			BinaryWriter ofstream = null;
 			bool is_rdp = false;
 			int j, k = 0, l;
 			UInt32 num = 0;
@@ -828,88 +848,96 @@ namespace ImageTool
 
 			file_path = image_path;
 			ifstream = File.Open(file_path, FileMode.Open, FileAccess.ReadWrite);
-			richTextBox2.AppendText(string.Format("Image{0} encrypt start...\n", index));
-			if(encrypt_mode == EncryptMode.ctr_encryption)
+			try
 			{
-				str = image_addr;
-				//transform string address to hex
-				if(str[1] == 'x' || str[1] == 'X')//0x
+				richTextBox2.AppendText(string.Format("Image{0} encrypt start...\n", index));
+				if(encrypt_mode == EncryptMode.ctr_encryption)
 				{
-					str = str.Substring(2); 
-				}
-				iv[12] = 0;
-				iv[13] = byte.Parse(str.Substring(2,1), System.Globalization.NumberStyles.HexNumber);
-				iv[14] = byte.Parse(str.Substring(3,2), System.Globalization.NumberStyles.HexNumber);
-				iv[15] = byte.Parse(str.Substring(5,2), System.Globalization.NumberStyles.HexNumber);
-			}
-			if(encrypt_mode == EncryptMode.ecb_encryption)
-			{//rdp image
-				is_rdp = true;
-				Array.Clear(image_sum, 0, 4);
-				rdp_image_size_16byte_aligned(ifstream);
-			}
-			out_file_path = file_path.Replace(".bin", "-en.bin");
-			ofstream = new BinaryWriter(File.Open(out_file_path, FileMode.Create));
-			//read first block
-			k = ifstream.Read(buffer, 0, 1024);
-			while(k != 0)
-			{
-				if(is_rdp)
-				{
-					//cal total image sum
-					for(j = 0; j < k; j += 4)
+					str = image_addr;
+					//transform string address to hex
+					if(str[1] == 'x' || str[1] == 'X')//0x
 					{
-						for(l = 0; l < 4; l++)
+						str = str.Substring(2); 
+					}
+					iv[12] = 0;
+					iv[13] = byte.Parse(str.Substring(2,1), System.Globalization.NumberStyles.HexNumber);
+					iv[14] = byte.Parse(str.Substring(3,2), System.Globalization.NumberStyles.HexNumber);
+					iv[15] = byte.Parse(str.Substring(5,2), System.Globalization.NumberStyles.HexNumber);
+				}
+				if(encrypt_mode == EncryptMode.ecb_encryption)
+				{//rdp image
+					is_rdp = true;
+					Array.Clear(image_sum, 0, 4);
+					rdp_image_size_16byte_aligned(ifstream);
+				}
+				out_file_path = Path.Combine(Path.GetDirectoryName(file_path), Path.GetFileNameWithoutExtension(file_path) + "-en" + Path.GetExtension(file_path));
+				ofstream = new BinaryWriter(File.Open(out_file_path, FileMode.Create));
+				//read first block
+				k = ifstream.Read(buffer, 0, 1024);
+				while(k != 0)
+				{
+					if(is_rdp)
+					{
+						//cal total image sum
+						for(j = 0; j < k; j += 4)
 						{
-							image_sum[l] ^= buffer[j + l];
+							for(l = 0; l < 4 && j + l < k; l++)
+							{
+								image_sum[l] ^= buffer[j + l];
+							}
 						}
 					}
-				}
-				//encrypt
-				if(encrypt_mode == EncryptMode.ecb_encryption)
-				{
-					fixed(byte* native_buffer = &buffer[0],outbuffer_pin = &outbuffer[0])
+					//encrypt
+					if(encrypt_mode == EncryptMode.ecb_encryption)
 					{
-					encrypt.AES_ecb_encrypt_round(
-									native_buffer,
-									outbuffer_pin,
-									(UInt32)k,
-									&aes_key,
-									1
-									);
+						fixed(byte* native_buffer = &buffer[0],outbuffer_pin = &outbuffer[0])
+						{
+						encrypt.AES_ecb_encrypt_round(
+										native_buffer,
+										outbuffer_pin,
+										(UInt32)k,
+										&aes_key,
+										1
+										);
+						}
 					}
-				}
-				else
-				{
-					fixed(byte* native_buffer = &buffer[0],outbuffer_pin = &outbuffer[0], ivec = &iv[0], ecount_buf = &ecount[0])
+					else
 					{
-						num = 0;
-						encrypt.memset(ecount,0,16);
-						encrypt.AES_ctr128_encrypt(
-									native_buffer,
-									outbuffer_pin,
-									(UInt32)k,
-									&aes_key,
-									ivec,
-									ecount_buf,
-									&num
-									);
+						fixed(byte* native_buffer = &buffer[0],outbuffer_pin = &outbuffer[0], ivec = &iv[0], ecount_buf = &ecount[0])
+						{
+							num = 0;
+							encrypt.memset(ecount,0,16);
+							encrypt.AES_ctr128_encrypt(
+										native_buffer,
+										outbuffer_pin,
+										(UInt32)k,
+										&aes_key,
+										ivec,
+										ecount_buf,
+										&num
+										);
+						}
 					}
+					//write
+					ofstream.Write(outbuffer, 0, k);
+					//read
+					k = ifstream.Read(buffer, 0, 1024);
 				}
-				//write
-				ofstream.Write(outbuffer, 0, k);
-				//read
-				k = ifstream.Read(buffer, 0, 1024);
-			}
-			if(is_rdp)
-			{
-				//write image sum for authentication later
-				ofstream.Write(image_sum, 0, 4);
-			}
+				if(is_rdp)
+				{
+					//write image sum for authentication later
+					ofstream.Write(image_sum, 0, 4);
+				}
 
-			ofstream.Flush();
-			ofstream.Close();
-			ifstream.Close();
+				ofstream.Flush();
+			}
+			finally
+			{
+				//close both files also when a step above throws
+				if(ofstream != null)
+					ofstream.Close();
+				ifstream.Close();
+			}
 			richTextBox2.AppendText(string.Format("Image{0} encrypt done!\n", index));
 		}
 	}

@@ -787,10 +787,9 @@ namespace ImageTool
             openFileDialog1.InitialDirectory = Directory.GetCurrentDirectory();
             openFileDialog1.Filter = "bin files (*.bin)|*.bin|All files (*.*)|*.*";
             openFileDialog1.FilterIndex = 1;
-            // With RestoreDirectory false, a dialog may change the process current directory.
-            // Download.ini and Encrypt.ini are opened by relative path, so they follow that
-            // directory.
-            openFileDialog1.RestoreDirectory = false;
+            // With RestoreDirectory true, a dialog leaves the process current directory as it was.
+            // Download.ini, Encrypt.ini and the flash loader are opened by relative path from it.
+            openFileDialog1.RestoreDirectory = true;
 
             // Init
             SingleImageModeSelect(false);

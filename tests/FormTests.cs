@@ -58,6 +58,35 @@ namespace ImageTool.Tests
         }
 
         [Fact]
+        public void EraseAddressThatIsNoNumberIsReportedNotACrash()
+        {
+            using (Workspace ws = new Workspace())
+            {
+                ImageTool form = new ImageTool();
+                form.Show();
+                TextBox addr = Ui.Get<TextBox>(form, "textBox_EraseAddr");
+                addr.Text = "zz";
+                // The warning is a message box: a timer closes it from inside its modal loop.
+                Timer closer = new Timer { Interval = 300 };
+                bool shown = false;
+                closer.Tick += (s, a) =>
+                {
+                    foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
+                    {
+                        shown = true;
+                        open.Close();
+                    }
+                };
+                closer.Start();
+                typeof(Control).GetMethod("OnLostFocus", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(addr, new object[] { System.EventArgs.Empty });
+                closer.Stop();
+                Assert.True(shown);
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void EraseClearsWholeSectors()
         {
             using (Workspace ws = new Workspace())
@@ -139,7 +168,7 @@ namespace ImageTool.Tests
             }
         }
 
-        private static ImageTool Encrypt(int mode, string key, string path, string addr)
+        private static ImageTool Encrypt(int mode, string key, string path, string addr, string until = "Encryption finished!")
         {
             ImageTool form = new ImageTool();
             form.Show();
@@ -150,7 +179,7 @@ namespace ImageTool.Tests
             Ui.Get<TextBox>(form, "textBox2_Image2").Text = path;
             Ui.Get<TextBox>(form, "textBox2_Addr2").Text = addr;
             Ui.Click(form, "button_Encrypt");
-            Ui.Until(() => Ui.Get<RichTextBox>(form, "richTextBox2").Text.Contains("Encryption finished!"));
+            Ui.Until(() => Ui.Get<RichTextBox>(form, "richTextBox2").Text.Contains(until));
             return form;
         }
 
@@ -204,6 +233,10 @@ namespace ImageTool.Tests
                 }
                 byte[] stream = Ecb(CoreTests.Hex("2b7e151628aed2a6abf7158809cf4f3c"), counters);
                 Assert.Equal(image.Select((b, i) => (byte)(b ^ stream[i])), File.ReadAllBytes(Path.Combine(ws.Dir, "b-en.bin")));
+                form.Close();
+
+                // An address too short for the counter stops the encryption with a message.
+                form = Encrypt(1, "2b7e151628aed2a6abf7158809cf4f3c", path, "0x8", "Err: ");
                 form.Close();
             }
         }
