@@ -2,7 +2,7 @@
 """Board stand-in: plays the embedded board that these machines lack.
 
 It answers on a pseudo-terminal as the board's ROM UART download mode and its RAM flash loader
-do, from what the program sends (XModem.cs, ImageTool.2.cs), and keeps the flash contents in a
+do, from what the program sends (XModem.cs, ImageTool.Download.cs), and keeps the flash contents in a
 file. Every answer comes from the board's state.
 
     python3 stubs/board.py LINK FLASHFILE
