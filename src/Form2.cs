@@ -6,7 +6,3 @@ namespace ImageTool
     {
     }
 }
-
-namespace TestListView
-{
-}

@@ -7,7 +7,6 @@ using System.IO;
 using System.Threading;
 using Microsoft.Win32.SafeHandles;
 using System.IO.Ports;
-using ImageTool;
 
 using System.Diagnostics;
 
