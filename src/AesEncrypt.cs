@@ -28,7 +28,7 @@ namespace ImageTool
         /// </summary>
         unsafe uint GETU32(byte* pt)
         {
-            return ((uint)((byte)(pt)[0]) << 24 ^ (uint)((byte)(pt)[1]) << 16 ^ (uint)((byte)(pt)[2]) << 8 ^ (uint)((byte)(pt)[3]));
+            return (uint)pt[0] << 24 ^ (uint)pt[1] << 16 ^ (uint)pt[2] << 8 ^ pt[3];
         }
 
         /// <summary>

@@ -456,42 +456,42 @@ namespace ImageTool
 
             if (checkBox_Image1.Checked)
             {
-                recalculate_sum += xModem.Checksum(Convert.ToUInt32(textBox_Addr1.Text, 16), (uint)(new FileInfo((string)textBox_Image1.Text).Length));
+                recalculate_sum += xModem.Checksum(Convert.ToUInt32(textBox_Addr1.Text, 16), (uint)(new FileInfo(textBox_Image1.Text).Length));
             }
 
             if (checkBox_Image2.Checked)
             {
-                recalculate_sum += xModem.Checksum(Convert.ToUInt32(textBox_Addr2.Text, 16), (uint)(new FileInfo((string)textBox_Image2.Text).Length));
+                recalculate_sum += xModem.Checksum(Convert.ToUInt32(textBox_Addr2.Text, 16), (uint)(new FileInfo(textBox_Image2.Text).Length));
             }
 
             if (checkBox_Image3.Checked)
             {
-                recalculate_sum += xModem.Checksum(Convert.ToUInt32(textBox_Addr3.Text, 16), (uint)(new FileInfo((string)textBox_Image3.Text).Length));
+                recalculate_sum += xModem.Checksum(Convert.ToUInt32(textBox_Addr3.Text, 16), (uint)(new FileInfo(textBox_Image3.Text).Length));
             }
 
             if (checkBox_Image4.Checked)
             {
-                recalculate_sum += xModem.Checksum(Convert.ToUInt32(textBox_Addr4.Text, 16), (uint)(new FileInfo((string)textBox_Image4.Text).Length));
+                recalculate_sum += xModem.Checksum(Convert.ToUInt32(textBox_Addr4.Text, 16), (uint)(new FileInfo(textBox_Image4.Text).Length));
             }
 
             if (checkBox_Image5.Checked)
             {
-                recalculate_sum += xModem.Checksum(Convert.ToUInt32(textBox_Addr5.Text, 16), (uint)(new FileInfo((string)textBox_Image5.Text).Length));
+                recalculate_sum += xModem.Checksum(Convert.ToUInt32(textBox_Addr5.Text, 16), (uint)(new FileInfo(textBox_Image5.Text).Length));
             }
 
             if (checkBox_Image6.Checked)
             {
-                recalculate_sum += xModem.Checksum(Convert.ToUInt32(textBox_Addr6.Text, 16), (uint)(new FileInfo((string)textBox_Image6.Text).Length));
+                recalculate_sum += xModem.Checksum(Convert.ToUInt32(textBox_Addr6.Text, 16), (uint)(new FileInfo(textBox_Image6.Text).Length));
             }
 
             if (checkBox_Image7.Checked)
             {
-                recalculate_sum += xModem.Checksum(Convert.ToUInt32(textBox_Addr7.Text, 16), (uint)(new FileInfo((string)textBox_Image7.Text).Length));
+                recalculate_sum += xModem.Checksum(Convert.ToUInt32(textBox_Addr7.Text, 16), (uint)(new FileInfo(textBox_Image7.Text).Length));
             }
 
             if (checkBox_Image8.Checked)
             {
-                recalculate_sum += xModem.Checksum(Convert.ToUInt32(textBox_Addr8.Text, 16), (uint)(new FileInfo((string)textBox_Image8.Text).Length));
+                recalculate_sum += xModem.Checksum(Convert.ToUInt32(textBox_Addr8.Text, 16), (uint)(new FileInfo(textBox_Image8.Text).Length));
             }
 
             return recalculate_sum;
@@ -512,15 +512,15 @@ namespace ImageTool
                 EraseStartAddr = Convert.ToUInt32(textBox_Addr1.Text, 16);
                 // Only addresses whose top byte is 0x08 get erased here. Images at any other
                 // address are written without a prior erase.
-                if (((uint)EraseStartAddr >> 24) == 0x8) //XIP flash
+                if ((EraseStartAddr >> 24) == 0x8) //XIP flash
                 {
-                    FileLength = (uint)(new FileInfo((string)textBox_Image1.Text).Length);
+                    FileLength = (uint)(new FileInfo(textBox_Image1.Text).Length);
                     // The erase end is the first 4 KB boundary after the image's last byte.
                     // Example: start 0x08006000 with a 5000-byte image gives last byte 0x08007387,
                     // so the end is 0x08008000. That is 8 KB, and EraseFlash receives 2 sectors.
                     // This assumes the start address is itself 4 KB aligned. A 1-byte image still
                     // erases one full sector.
-                    EraseEndAddr = (UInt32)(((EraseStartAddr + FileLength - 1) >> 12) + 1) << 12; //4k align
+                    EraseEndAddr = (((EraseStartAddr + FileLength - 1) >> 12) + 1) << 12; //4k align
                     richTextBox1.AppendText(string.Format("Erase addr: 0x{0:x}, size:{1}KB\n", EraseStartAddr, (EraseEndAddr - EraseStartAddr) >> 10));
                     eraseRetryCount = 0;
                     ack = false;
@@ -542,10 +542,10 @@ namespace ImageTool
             if (checkBox_Image2.Checked)
             {
                 EraseStartAddr = Convert.ToUInt32(textBox_Addr2.Text, 16);
-                if (((uint)EraseStartAddr >> 24) == 0x8) //XIP flash
+                if ((EraseStartAddr >> 24) == 0x8) //XIP flash
                 {
-                    FileLength = (uint)(new FileInfo((string)textBox_Image2.Text).Length);
-                    EraseEndAddr = (UInt32)(((EraseStartAddr + FileLength - 1) >> 12) + 1) << 12; //4k align
+                    FileLength = (uint)(new FileInfo(textBox_Image2.Text).Length);
+                    EraseEndAddr = (((EraseStartAddr + FileLength - 1) >> 12) + 1) << 12; //4k align
                     richTextBox1.AppendText(string.Format("Erase addr: 0x{0:x}, size:{1}KB\n", EraseStartAddr, (EraseEndAddr - EraseStartAddr) >> 10));
                     eraseRetryCount = 0;
                     ack = false;
@@ -564,10 +564,10 @@ namespace ImageTool
             if (checkBox_Image3.Checked)
             {
                 EraseStartAddr = Convert.ToUInt32(textBox_Addr3.Text, 16);
-                if (((uint)EraseStartAddr >> 24) == 0x8) //XIP flash
+                if ((EraseStartAddr >> 24) == 0x8) //XIP flash
                 {
-                    FileLength = (uint)(new FileInfo((string)textBox_Image3.Text).Length);
-                    EraseEndAddr = (UInt32)(((EraseStartAddr + FileLength - 1) >> 12) + 1) << 12; //4k align
+                    FileLength = (uint)(new FileInfo(textBox_Image3.Text).Length);
+                    EraseEndAddr = (((EraseStartAddr + FileLength - 1) >> 12) + 1) << 12; //4k align
                     richTextBox1.AppendText(string.Format("Erase addr: 0x{0:x}, size:{1}KB\n", EraseStartAddr, (EraseEndAddr - EraseStartAddr) >> 10));
                     eraseRetryCount = 0;
                     ack = false;
@@ -586,10 +586,10 @@ namespace ImageTool
             if (checkBox_Image4.Checked)
             {
                 EraseStartAddr = Convert.ToUInt32(textBox_Addr4.Text, 16);
-                if (((uint)EraseStartAddr >> 24) == 0x8) //XIP flash
+                if ((EraseStartAddr >> 24) == 0x8) //XIP flash
                 {
-                    FileLength = (uint)(new FileInfo((string)textBox_Image4.Text).Length);
-                    EraseEndAddr = (UInt32)(((EraseStartAddr + FileLength - 1) >> 12) + 1) << 12; //4k align
+                    FileLength = (uint)(new FileInfo(textBox_Image4.Text).Length);
+                    EraseEndAddr = (((EraseStartAddr + FileLength - 1) >> 12) + 1) << 12; //4k align
                     richTextBox1.AppendText(string.Format("Erase addr: 0x{0:x}, size:{1}KB\n", EraseStartAddr, (EraseEndAddr - EraseStartAddr) >> 10));
                     eraseRetryCount = 0;
                     ack = false;
@@ -608,10 +608,10 @@ namespace ImageTool
             if (checkBox_Image5.Checked)
             {
                 EraseStartAddr = Convert.ToUInt32(textBox_Addr5.Text, 16);
-                if (((uint)EraseStartAddr >> 24) == 0x8) //XIP flash
+                if ((EraseStartAddr >> 24) == 0x8) //XIP flash
                 {
-                    FileLength = (uint)(new FileInfo((string)textBox_Image5.Text).Length);
-                    EraseEndAddr = (UInt32)(((EraseStartAddr + FileLength - 1) >> 12) + 1) << 12; //4k align
+                    FileLength = (uint)(new FileInfo(textBox_Image5.Text).Length);
+                    EraseEndAddr = (((EraseStartAddr + FileLength - 1) >> 12) + 1) << 12; //4k align
                     richTextBox1.AppendText(string.Format("Erase addr: 0x{0:x}, size:{1}KB\n", EraseStartAddr, (EraseEndAddr - EraseStartAddr) >> 10));
                     eraseRetryCount = 0;
                     ack = false;
@@ -630,10 +630,10 @@ namespace ImageTool
             if (checkBox_Image6.Checked)
             {
                 EraseStartAddr = Convert.ToUInt32(textBox_Addr6.Text, 16);
-                if (((uint)EraseStartAddr >> 24) == 0x8) //XIP flash
+                if ((EraseStartAddr >> 24) == 0x8) //XIP flash
                 {
-                    FileLength = (uint)(new FileInfo((string)textBox_Image6.Text).Length);
-                    EraseEndAddr = (UInt32)(((EraseStartAddr + FileLength - 1) >> 12) + 1) << 12; //4k align
+                    FileLength = (uint)(new FileInfo(textBox_Image6.Text).Length);
+                    EraseEndAddr = (((EraseStartAddr + FileLength - 1) >> 12) + 1) << 12; //4k align
                     richTextBox1.AppendText(string.Format("Erase addr: 0x{0:x}, size:{1}KB\n", EraseStartAddr, (EraseEndAddr - EraseStartAddr) >> 10));
                     eraseRetryCount = 0;
                     ack = false;
@@ -652,10 +652,10 @@ namespace ImageTool
             if (checkBox_Image7.Checked)
             {
                 EraseStartAddr = Convert.ToUInt32(textBox_Addr7.Text, 16);
-                if (((uint)EraseStartAddr >> 24) == 0x8) //XIP flash
+                if ((EraseStartAddr >> 24) == 0x8) //XIP flash
                 {
-                    FileLength = (uint)(new FileInfo((string)textBox_Image7.Text).Length);
-                    EraseEndAddr = (UInt32)(((EraseStartAddr + FileLength - 1) >> 12) + 1) << 12; //4k align
+                    FileLength = (uint)(new FileInfo(textBox_Image7.Text).Length);
+                    EraseEndAddr = (((EraseStartAddr + FileLength - 1) >> 12) + 1) << 12; //4k align
                     richTextBox1.AppendText(string.Format("Erase addr: 0x{0:x}, size:{1}KB\n", EraseStartAddr, (EraseEndAddr - EraseStartAddr) >> 10));
                     eraseRetryCount = 0;
                     ack = false;
@@ -674,10 +674,10 @@ namespace ImageTool
             if (checkBox_Image8.Checked)
             {
                 EraseStartAddr = Convert.ToUInt32(textBox_Addr8.Text, 16);
-                if (((uint)EraseStartAddr >> 24) == 0x8) //XIP flash
+                if ((EraseStartAddr >> 24) == 0x8) //XIP flash
                 {
-                    FileLength = (uint)(new FileInfo((string)textBox_Image8.Text).Length);
-                    EraseEndAddr = (UInt32)(((EraseStartAddr + FileLength - 1) >> 12) + 1) << 12; //4k align
+                    FileLength = (uint)(new FileInfo(textBox_Image8.Text).Length);
+                    EraseEndAddr = (((EraseStartAddr + FileLength - 1) >> 12) + 1) << 12; //4k align
                     richTextBox1.AppendText(string.Format("Erase addr: 0x{0:x}, size:{1}KB\n", EraseStartAddr, (EraseEndAddr - EraseStartAddr) >> 10));
                     eraseRetryCount = 0;
                     ack = false;

@@ -321,7 +321,7 @@ namespace ImageTool
 				{
 					// Fills address and data area with the pad byte first so a short last block is
 					// padded after the copied data.
-					xbuff = memset(xbuff, 3, (byte)CTRLZ, bufsz + addrsz); /* pad last block */
+					xbuff = memset(xbuff, 3, CTRLZ, bufsz + addrsz); /* pad last block */
 					xbuff = memcpy(xbuff, 3, add, 0, addrsz);  /* Address */
 					xbuff = memcpy(xbuff, 3 + addrsz, src, len, c);
 
@@ -467,7 +467,7 @@ namespace ImageTool
 					return false;
 				}
 				accurateWait(10);
-				timeout -= (uint)10;
+				timeout -= 10;
 			}while(timeout != 0);
 
 			return true; //there is no byte
@@ -693,7 +693,7 @@ namespace ImageTool
 			port.DiscardInBuffer();
 			writeByte(READSTATUS);
 			writeByte(cmd);
-			writeByte((byte)len);
+			writeByte(len);
 
 			try
 			{
@@ -871,7 +871,7 @@ namespace ImageTool
 				return 0xffffffff;
 
 			//convert byte[] to uint
-			cs = (uint)(csBuf[0] + ((uint)csBuf[1] << 8) + ((uint)csBuf[2] << 16) + ((uint)csBuf[3] << 24));
+			cs = csBuf[0] + ((uint)csBuf[1] << 8) + ((uint)csBuf[2] << 16) + ((uint)csBuf[3] << 24);
 
 			return cs;
 		}
@@ -884,7 +884,7 @@ namespace ImageTool
 			int repeat = 1;
 			int index = 0;
 
-			buf[0] = (byte)RXREG;
+			buf[0] = RXREG;
 			buf[1] = (byte)(address & 0xff);
 			buf[2] = (byte)((address & 0xffff) >> 8);
 			buf[3] = (byte)((address & 0xffffff) >> 16);
@@ -905,7 +905,7 @@ namespace ImageTool
 			}
 
 			port.DiscardInBuffer();
-			writeBuffer(buf, (int)5);
+			writeBuffer(buf, 5);
 
 			try
 			{
@@ -953,7 +953,7 @@ namespace ImageTool
 			byte[] val = new byte[1];
 			int repeat = 1;
 
-			buf[0] = (byte)TXREG;
+			buf[0] = TXREG;
 			buf[1] = (byte)(address & 0xff);
 			buf[2] = (byte)((address & 0xffff) >> 8);
 			buf[3] = (byte)((address & 0xffffff) >> 16);
@@ -978,7 +978,7 @@ namespace ImageTool
 			}
 
 			port.DiscardInBuffer();
-			writeBuffer(buf, (int)9);
+			writeBuffer(buf, 9);
 
 			// Only an ACK counts; other bytes are read until one timeout ends the wait as a
 			// failure.
