@@ -95,7 +95,6 @@ namespace ImageTool
                     // read status register
                     byte RxStatV = 0;
                     byte cmd = 0, len = 1;
-                    uint ret_int;
 
                     switch (comboBox_RxStaRegCMD.SelectedIndex)
                     {
@@ -115,9 +114,8 @@ namespace ImageTool
                             break;
                     }
 
-                    ret_int = parent_form.xModem.ReadStatusRegister(ref RxStatV, cmd, len); // 1 byte
-                    // A return of 0 is treated as a timeout.
-                    if (ret_int == 0)
+                    // 1 byte. A return of 0 is treated as a timeout.
+                    if (parent_form.xModem.ReadStatusRegister(ref RxStatV, cmd, len) == 0)
                     {
                         MessageBox.Show("Timeout: Please make sure the client is in UART download mode and retry.", "TIMEOUT WARNNING", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
@@ -185,7 +183,7 @@ namespace ImageTool
                     }
                     else
                     {
-                        parent_form.richTextBox1.AppendText(string.Format("Write Status Register value done!\n"));
+                        parent_form.richTextBox1.AppendText("Write Status Register value done!\n");
                     }
                 }
 

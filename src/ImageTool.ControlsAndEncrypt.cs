@@ -415,17 +415,16 @@ namespace ImageTool
 		{
 			try
 			{
-				string temp, temp1;
+				string keyText;
 				int i;
-				temp = textBox_Key.Text;
+				keyText = textBox_Key.Text;
 				// Every key byte comes from the text, so no byte is left from an earlier key.
-				if(temp.Length != key.Length * 2)
+				if(keyText.Length != key.Length * 2)
 					throw new FormatException(string.Format("the key needs {0} hex digits", key.Length * 2));
 				/* transfer string into hex bytes */
-				for (i=0;i<(temp.Length/2);i++)
+				for (i=0;i<(keyText.Length/2);i++)
 				{
-					temp1=temp.Substring(i*2,2);
-					key[i]=byte.Parse(temp1, System.Globalization.NumberStyles.HexNumber);
+					key[i]=byte.Parse(keyText.Substring(i*2,2), System.Globalization.NumberStyles.HexNumber);
 				}
 			}
 			catch (Exception err)
@@ -840,14 +839,13 @@ namespace ImageTool
 			bool is_rdp = false;
 			int j, k = 0, l;
 			UInt32 num = 0;
-			string file_path, out_file_path, str;
+			string out_file_path, str;
 			byte[] buffer = new byte[1024];
 			byte[] outbuffer = new byte[1024];
 			byte[] ecount = new byte[16];
 			byte[] image_sum = {0, 0, 0, 0};
 
-			file_path = image_path;
-			ifstream = File.Open(file_path, FileMode.Open, FileAccess.ReadWrite);
+			ifstream = File.Open(image_path, FileMode.Open, FileAccess.ReadWrite);
 			try
 			{
 				richTextBox2.AppendText(string.Format("Image{0} encrypt start...\n", index));
@@ -870,7 +868,7 @@ namespace ImageTool
 					Array.Clear(image_sum, 0, 4);
 					rdp_image_size_16byte_aligned(ifstream);
 				}
-				out_file_path = Path.Combine(Path.GetDirectoryName(file_path), Path.GetFileNameWithoutExtension(file_path) + "-en" + Path.GetExtension(file_path));
+				out_file_path = Path.Combine(Path.GetDirectoryName(image_path), Path.GetFileNameWithoutExtension(image_path) + "-en" + Path.GetExtension(image_path));
 				ofstream = new BinaryWriter(File.Open(out_file_path, FileMode.Create));
 				//read first block
 				k = ifstream.Read(buffer, 0, 1024);

@@ -209,8 +209,7 @@ namespace ImageTool
                 if (count == 0)
                 {
                     switch_baudrate_to(115200);
-                    string getstr = string.Format("{0}\r\n", (char)27);
-                    serialPort1.Write(getstr);
+                    serialPort1.Write(string.Format("{0}\r\n", (char)27));
                     AccurateWait(20);
                     serialPort1.Write("reboot uartburn\r\n");
                     AccurateWait(20);
@@ -219,8 +218,7 @@ namespace ImageTool
             catch (Exception ex)
             {
                 // On failure the error is logged and -1 is returned.
-                string errMsg = string.Format("Can't open {0}: ", serialPort1.PortName) + ex.Message;
-                richTextBox1.AppendText(errMsg + "\n");
+                richTextBox1.AppendText(string.Format("Can't open {0}: ", serialPort1.PortName) + ex.Message + "\n");
                 return -1;
             }
 

@@ -243,14 +243,12 @@ namespace ImageTool
 						// the frame length in startTrans.
 						crc = 1;
 						/*-- try to send --*/
-						int result = startTrans(src, srcsz, use1K, addr);
-						return result;
+						return startTrans(src, srcsz, use1K, addr);
 					}
 					else if(c == NAK) /* correct char received for Xmodem csum tx mode */
 					{
 						crc = 0;
-						int result = startTrans(src, srcsz, use1K, addr); /* try to send */
-						return result;
+						return startTrans(src, srcsz, use1K, addr); /* try to send */
 					}
 					else if(c == CAN) /* cancel character received, give up */
 					{
