@@ -99,7 +99,7 @@ namespace ImageTool
         /// </summary>
         private void Tx_Data(string image_path, string image_addr, string image_name)
         {
-            byte[] image_buf1 = new byte[1024];
+            byte[] image_buf = new byte[1024];
             int numRead;
             long i = 0;
             long flen;
@@ -118,7 +118,7 @@ namespace ImageTool
                 }
                 i = 0;
                 // Read stream into buffer
-                numRead = ImageStream.Read(image_buf1, 0, 1024);
+                numRead = ImageStream.Read(image_buf, 0, 1024);
                 flen = ImageStream.Length;
                 while (numRead > 0)
                 {
@@ -131,7 +131,7 @@ namespace ImageTool
                     // Each chunk is sent with its flash address, which moves forward by the bytes
                     // actually read. Example: 1500-byte file at 0x08000000 gives chunks at
                     // 0x08000000 (1024 B) and 0x08000400 (476 B).
-                    txStatus = xModem.startTrans(image_buf1, numRead, true,  addr_img);
+                    txStatus = xModem.startTrans(image_buf, numRead, true,  addr_img);
 
                     i = i + numRead;
                     if (is_flashloader == false)
@@ -146,7 +146,7 @@ namespace ImageTool
 
 
                     // Read stream into buffer
-                    numRead = ImageStream.Read(image_buf1, 0, 1024);
+                    numRead = ImageStream.Read(image_buf, 0, 1024);
 
                 }
 
@@ -230,7 +230,7 @@ namespace ImageTool
             // Flow: enter download mode, send the RAM loader, clear the flash status register, set
             // the register bits, erase, write the images, then compare checksums. Each step runs
             // only if the one before it succeeded.
-            bool is_imgAdd = true;
+            bool is_downloaded = true;
 
             try
             {
@@ -244,9 +244,9 @@ namespace ImageTool
 
                 switch_baudrate_to(init_baud);
 
-                is_imgAdd = download_images(true);
+                is_downloaded = download_images(true);
 
-                if ((txStatus < 0) || (is_imgAdd == false))
+                if ((txStatus < 0) || (is_downloaded == false))
                 {
                     richTextBox1.AppendText("Err: Flashloader download fail\n");
                     return;
@@ -276,9 +276,9 @@ namespace ImageTool
                     return;
                 }
 
-                is_imgAdd = download_images(false);
+                is_downloaded = download_images(false);
 
-                if ((txStatus < 0) || (is_imgAdd == false))
+                if ((txStatus < 0) || (is_downloaded == false))
                 {
                     richTextBox1.AppendText("Err: Images download fail\n");
                     return;
@@ -1071,13 +1071,13 @@ namespace ImageTool
         void UpdatePassTime()
         {
             long ms = global_sw.ElapsedMilliseconds;
-            UInt32 minesecs, secs, millisecs;
+            UInt32 minutes, secs, millisecs;
 
             // Example: 75,250 ms shows as 01:15.250.
-            minesecs = (UInt32)(ms / 1000 / 60);
+            minutes = (UInt32)(ms / 1000 / 60);
             secs = (UInt32)(ms / 1000 % 60);
             millisecs = (UInt32)(ms % 1000);
-            label42.Text = string.Format("{0:D2}:{1:D2}.{2:D3}", minesecs, secs, millisecs);
+            label42.Text = string.Format("{0:D2}:{1:D2}.{2:D3}", minutes, secs, millisecs);
         }
         private void timer_UpdateTime_Tick(object sender, EventArgs e)
         {

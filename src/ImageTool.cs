@@ -353,7 +353,7 @@ namespace ImageTool
         /// and then the two settings files overwrite those defaults with the saved values. If the
         /// files were read before ControlsInit, their values would be replaced by the defaults.
         /// </summary>
-        private void Form1_Load(object sender, EventArgs e)
+        private void ImageTool_Load(object sender, EventArgs e)
         {
             ControlsInit();
             SerialPortInit();

@@ -301,7 +301,7 @@ namespace ImageTool
 		{
 			// Address is sent in the machine's byte order, least significant byte first on
 			// little-endian hosts.
-			byte[] add = BitConverter.GetBytes(addr);
+			byte[] addr_bytes = BitConverter.GetBytes(addr);
 			len = 0;
 
 			while(true)
@@ -320,7 +320,7 @@ namespace ImageTool
 					// Fills address and data area with the pad byte first so a short last block is
 					// padded after the copied data.
 					xbuff = memset(xbuff, 3, CTRLZ, bufsz + addrsz); /* pad last block */
-					xbuff = memcpy(xbuff, 3, add, 0, addrsz);  /* Address */
+					xbuff = memcpy(xbuff, 3, addr_bytes, 0, addrsz);  /* Address */
 					xbuff = memcpy(xbuff, 3 + addrsz, src, len, c);
 
 					if(crc == 1)

@@ -4,7 +4,7 @@ namespace ImageTool
 {
     class ota_header
     {
-        byte[] lable;
+        byte[] label;
         uint header_len;
         uint check_sum;
         uint image_len;
@@ -13,7 +13,7 @@ namespace ImageTool
 
         public ota_header(byte[] label, uint ilen, uint addr, uint sum)
         {
-            lable = label;
+            this.label = label;
             image_len = ilen;
             flash_addr = addr;
             check_sum = sum;
@@ -45,9 +45,9 @@ namespace ImageTool
         public void store_to_file(BinaryWriter bw)
         {
             // Pads the label with zero bytes to four; a longer label gets no padding.
-            int padding_len = 4 - lable.Length;
+            int padding_len = 4 - label.Length;
 
-            bw.Write(lable);
+            bw.Write(label);
             for (; padding_len > 0; padding_len--)
             {
                 bw.BaseStream.WriteByte(0);
