@@ -126,8 +126,8 @@ namespace ImageTool
         /// </summary>
         unsafe void SubShift(byte* state, byte[] sbox, int shift)
         {
-            byte* old = stackalloc byte[16];
-            for (int i = 0; i < 16; i++)
+            byte* old = stackalloc byte[AES_BLOCK_SIZE];
+            for (int i = 0; i < AES_BLOCK_SIZE; i++)
                 old[i] = state[i];
             for (int r = 0; r < 4; r++)
                 for (int c = 0; c < 4; c++)
@@ -156,8 +156,8 @@ namespace ImageTool
         /// </summary>
         unsafe void AES_encrypt(byte* cin, byte* cout, AES_KEY* key)
         {
-            byte* state = stackalloc byte[16];
-            for (int i = 0; i < 16; i++)
+            byte* state = stackalloc byte[AES_BLOCK_SIZE];
+            for (int i = 0; i < AES_BLOCK_SIZE; i++)
                 state[i] = cin[i];
 
             AddRoundKey(state, key->rd_key);
@@ -169,7 +169,7 @@ namespace ImageTool
                 AddRoundKey(state, key->rd_key + 4 * round);
             }
 
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < AES_BLOCK_SIZE; i++)
                 cout[i] = state[i];
         }
 
@@ -178,8 +178,8 @@ namespace ImageTool
         /// </summary>
         unsafe void AES_decrypt(byte* cin, byte* cout, AES_KEY* key)
         {
-            byte* state = stackalloc byte[16];
-            for (int i = 0; i < 16; i++)
+            byte* state = stackalloc byte[AES_BLOCK_SIZE];
+            for (int i = 0; i < AES_BLOCK_SIZE; i++)
                 state[i] = cin[i];
 
             AddRoundKey(state, key->rd_key + 4 * key->rounds);
@@ -191,7 +191,7 @@ namespace ImageTool
                     MixColumns(state, mix_dec);
             }
 
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < AES_BLOCK_SIZE; i++)
                 cout[i] = state[i];
         }
     }

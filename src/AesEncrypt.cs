@@ -107,11 +107,11 @@ namespace ImageTool
         public unsafe void AES_ctr128_encrypt_wrap(byte* cin, byte* cout, uint len, byte* userKey, byte* ivec)
         {
             AES_KEY key;
-            byte[] ecount_buf = new byte[16];
+            byte[] ecount_buf = new byte[AES_BLOCK_SIZE];
             uint num = 0;
             fixed (byte* p = &ecount_buf[0])
             {
-                memset(ecount_buf, 0, 16);
+                memset(ecount_buf, 0, AES_BLOCK_SIZE);
                 AES_set_encrypt_key(userKey, 128, &key);
                 AES_ctr128_encrypt(cin, cout, len, &key, ivec, p, &num);
             }

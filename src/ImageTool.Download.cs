@@ -99,7 +99,7 @@ namespace ImageTool
         /// </summary>
         private void Tx_Data(string image_path, string image_addr, string image_name)
         {
-            byte[] image_buf = new byte[1024];
+            byte[] image_buf = new byte[(int)PacketSize.XM_1K];
             int numRead;
             long i = 0;
             long flen;
@@ -118,7 +118,7 @@ namespace ImageTool
                 }
                 i = 0;
                 // Read stream into buffer
-                numRead = ImageStream.Read(image_buf, 0, 1024);
+                numRead = ImageStream.Read(image_buf, 0, (int)PacketSize.XM_1K);
                 flen = ImageStream.Length;
                 while (numRead > 0)
                 {
@@ -146,7 +146,7 @@ namespace ImageTool
 
 
                     // Read stream into buffer
-                    numRead = ImageStream.Read(image_buf, 0, 1024);
+                    numRead = ImageStream.Read(image_buf, 0, (int)PacketSize.XM_1K);
 
                 }
 
