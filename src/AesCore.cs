@@ -1,7 +1,7 @@
 namespace ImageTool
 {
     /// <summary>
-    /// Second half of the AES port: key expansion and the block cipher of FIPS-197.
+    /// AESEncrypt's key expansion and block cipher, as in FIPS-197.
     /// The state is kept as 16 bytes, column by column, as the input block is laid out.
     /// </summary>
     public partial class AESEncrypt
